@@ -532,12 +532,10 @@ public class Battle : MonoBehaviour
                     turnplateHalos.Enqueue(halo);
                     if (!needShorcut)
                     {
-                        // Adds i, while the plate itself subtracts i. The text set a few lines
-                        // earlier is placed again here.
-                        halo.transform.position = new Vector3(0, 0, z + i * cs.TURNPLATE_DELTA_Z + cs.HALO_DELTA);
+                        halo.transform.position = new Vector3(0, 0, z - i * cs.TURNPLATE_DELTA_Z + cs.HALO_DELTA);
                         if (cs.turnplateTextEnable)
                         {
-                            text.transform.position = new Vector3(0, 0, z + i * cs.TURNPLATE_DELTA_Z);
+                            text.transform.position = new Vector3(0, 0, z - i * cs.TURNPLATE_DELTA_Z);
                         }
                     }
                     else

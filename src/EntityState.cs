@@ -1,0 +1,7 @@
+public enum EntityState
+{
+    Idle,
+    Playing,
+    Dying,
+    Dead,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// What an event carries to its observers.
+/// </summary>
+public interface IEvent
+{
+}

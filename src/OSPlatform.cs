@@ -1,0 +1,6 @@
+public enum OSPlatform
+{
+    Android,
+    Editor,
+    Amazon,
+}
