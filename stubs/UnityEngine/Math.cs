@@ -24,19 +24,24 @@ namespace UnityEngine
             return a + (b - a) * Mathf.Clamp(t, 0, 1);
         }
 
+        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
+        {
+            return new Vector3(Damp(current.x, target.x, ref currentVelocity.x, smoothTime),
+                Damp(current.y, target.y, ref currentVelocity.y, smoothTime), Damp(current.z, target.z, ref currentVelocity.z, smoothTime));
+        }
+
         // A critically damped spring towards target over this frame, stopping at target rather than
         // passing it.
-        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
+        private static float Damp(float current, float target, ref float velocity, float smoothTime)
         {
             float omega = 2 / Math.Max(smoothTime, 0.0001f), dt = Time.deltaTime;
             float decay = (float)Math.Exp(-omega * dt);
-            Vector3 offset = current - target, pull = (currentVelocity + offset * omega) * dt;
-            currentVelocity = (currentVelocity - pull * omega) * decay;
-            Vector3 result = target + (offset + pull) * decay;
-            Vector3 travel = target - current, past = result - target;
-            if (travel.x * past.x + travel.y * past.y + travel.z * past.z >= 0)
+            float offset = current - target, pull = (velocity + omega * offset) * dt;
+            velocity = (velocity - omega * pull) * decay;
+            float result = target + (offset + pull) * decay;
+            if ((target - current) * (result - target) >= 0)
             {
-                currentVelocity = zero;
+                velocity = 0;
                 return target;
             }
             return result;
