@@ -1,5 +1,5 @@
-// The engine player's part: makes one GameObject with the named component (Main by default), then
-// reads commands, one a line, until input ends: run N, look X Y, click [name], show.
+// The engine player's part: makes one GameObject with the named component (Main by default), runs
+// the first frame, then reads commands, one a line, until input ends: run N, look X Y, click [name], show.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -8,6 +8,7 @@ using UnityEngine.UI;
 
 string component = args.Length > 0 ? args[0] : "Main";
 new GameObject(component).AddComponent(typeof(global::Main).Assembly.GetType(component));
+Player.Frame();
 
 string line;
 while ((line = Console.ReadLine()) != null)

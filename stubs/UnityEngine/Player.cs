@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Player
     {
-        public static float frameLength = 1 / 60f;
+        internal const float frameLength = 1 / 60f;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Object> destroying = new List<Object>();
         internal static HashSet<string> pressed = new HashSet<string>();
