@@ -33,11 +33,7 @@ namespace UnityEngine
     {
         public static Camera main
         {
-            get
-            {
-                GameObject go = Player.objects.Find(g => g.tag == "MainCamera" && g.activeInHierarchy && g.GetComponent<Camera>());
-                return go == null ? null : go.GetComponent<Camera>();
-            }
+            get { return Player.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c); }
         }
 
         // Cameras look along +z; the ray leaves the camera through the screen point.

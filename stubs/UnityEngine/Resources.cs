@@ -72,10 +72,7 @@ namespace UnityEngine
             go.transform.SetParent(parent, false);
             foreach (JObject c in json["components"] ?? new JArray())
             {
-                var component = (Component)Activator.CreateInstance(TypeNamed((string)c["type"]));
-                component.gameObject = go;
-                go.components.Add(component);
-                fields.Add((component, c));
+                fields.Add((go.AddComponent(TypeNamed((string)c["type"])), c));
             }
             foreach (JObject child in json["children"] ?? new JArray())
             {
