@@ -110,7 +110,13 @@ public class AdConfig : ScriptableObject {
 	
 	public static string GetAdUnitId(AdPlatform adPlatform, AdType adType)
 	{
+#if UNITY_EDITOR
+		var osPlatform = OSPlatform.Editor;
+#elif UNITY_IOS
+		var osPlatform = OSPlatform.IOS;
+#else
 		var osPlatform = OSPlatform.Android;
+#endif
 		// Editor and Amazon get no ad unit id.
 		if(osPlatform == OSPlatform.Editor || osPlatform == OSPlatform.Amazon)
 		{
@@ -118,12 +124,15 @@ public class AdConfig : ScriptableObject {
 		}
 		
 		
-		// The dictionary indexer throws for a platform that is not configured, rather than
-		// returning null.
-		var adPlatformInfo = GetInstance().adPlatformInfoDic[adPlatform];
+		// A platform or OS that is not configured gets no ad unit id.
+		AdPlatformInfo adPlatformInfo = null;
+		if(null != GetInstance().adPlatformInfoDic)
+			GetInstance().adPlatformInfoDic.TryGetValue(adPlatform, out adPlatformInfo);
 		if( null != adPlatformInfo)
 		{
-			var adOSPlatformInfo = adPlatformInfo.adOSPlatformInfoDic[osPlatform];
+			AdOSPlatformInfo adOSPlatformInfo = null;
+			if(null != adPlatformInfo.adOSPlatformInfoDic)
+				adPlatformInfo.adOSPlatformInfoDic.TryGetValue(osPlatform, out adOSPlatformInfo);
 			if(null != adOSPlatformInfo)
 			{
 				switch(adType)

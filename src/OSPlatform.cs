@@ -3,4 +3,5 @@ public enum OSPlatform
     Android,
     Editor,
     Amazon,
+    IOS,
 }
