@@ -102,8 +102,14 @@ public class BattleUI : BaseUI {
 		// group.
 		if(null != ColorManager.instance && null != ColorManager.instance.newColorGroup)
 		{
-			SetAllChildrenColor(panelBlueClone, ColorManager.instance.newColorGroup.textBlue);
-			SetAllChildrenColor(panelRedClone, ColorManager.instance.newColorGroup.textRed);
+			if(null != panelBlueClone)
+			{
+				SetAllChildrenColor(panelBlueClone, ColorManager.instance.newColorGroup.textBlue);
+			}
+			if(null != panelRedClone)
+			{
+				SetAllChildrenColor(panelRedClone, ColorManager.instance.newColorGroup.textRed);
+			}
 		}
 		
 		SetSpeed(Battle.instance.moveSpeed);

@@ -88,6 +88,21 @@ public class JobTests : GameTest
         Assert.Equal(cs.TURNPLATE_COUNT, Plates().Count(p => p.transform.position.z > CameraZ()));
         Assert.Equal(cs.TURNPLATE_COUNT, Player.objects.Count(g => g.GetComponent<TurnplateText>() != null));
         Assert.Equal(cs.TURNPLATE_COUNT, Player.objects.Count(g => g.GetComponent<TurnplateHalo>() != null));
+
+        // A score screen without its optional red panel keeps updating.
+        BattleUI prefab = Resources.Load<GameObject>("UI/BattleUI").GetComponent<BattleUI>();
+        GameObject red = prefab.panelRed;
+        prefab.panelRed = null;
+        try
+        {
+            UIManager.ShowUI(UIID.BattleUI);
+            FlyTo(4);
+        }
+        finally
+        {
+            prefab.panelRed = red;
+        }
+        Assert.Equal("4", Text("BattleUI", "panelMain/panelScore/txtScore"));
     }
 
     [Fact]
@@ -289,6 +304,7 @@ public class JobTests : GameTest
         Assert.Equal("YOUR_INTERSTITIAL_AD_UNIT_ID", AdConfig.GetAdUnitId(AdPlatform.AdNetwork, AdType.InterstitialNormal));
         Assert.Equal("YOUR_VIDEO_AD_UNIT_ID", AdConfig.GetAdUnitId(AdPlatform.AdNetwork, AdType.InterstitialVideo));
         Assert.Null(AdConfig.GetAdUnitId(AdPlatform.AdNetwork, (AdType)99));
+        Assert.Null(AdConfig.GetAdUnitId((AdPlatform)99, AdType.Banner));
     }
 
     [Fact]
