@@ -198,7 +198,7 @@ public class Battle : MonoBehaviour
         anim.Play("game_anim");
 
         UnityEngine.Object prefab = Resources.Load("Music/die");
-        AudioClip clip = Instantiate(prefab) as AudioClip;
+        AudioClip clip = prefab as AudioClip;
         AudioSource.PlayClipAtPoint(clip, transform.localPosition);
 
         if (cs.turnplateTextEnable)
@@ -344,7 +344,7 @@ public class Battle : MonoBehaviour
                         // is exclusive.
                         int n = cs.random.Next(1, 4);
                         UnityEngine.Object prefab = Resources.Load("Music/" + n);
-                        AudioClip clip = Instantiate(prefab) as AudioClip;
+                        AudioClip clip = prefab as AudioClip;
                         AudioSource.PlayClipAtPoint(clip, transform.localPosition);
                     }
                 }
