@@ -40,12 +40,18 @@ public class BuffManager : MonoBehaviour {
 		for(int i =0; i<buffs.Count; i++)
 		{
 			// A living buff with the same id is extended instead of a second one being added;
-			// dying buffs are ignored, so a new instance is created.
+			// a dying one exits now, so its later exit cannot undo the new instance.
 			if(buffs[i].id == id && buffs[i].isALive)
 			{
 				buffs[i].SupplementBuff(duration);
 				return;
 			}
+		}
+		var dying = buffs.Find(b => b.id == id && !b.isALive);
+		if(null != dying)
+		{
+			buffs.Remove(dying);
+			dying.Exit();
 		}
 		
 		var buff = BuffFactory.CreateBuff(id, duration);
