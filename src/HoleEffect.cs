@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class HoleEffect : MonoBehaviour {
 	// Use this for initialization
-	void Start () 
+	void OnEnable () 
 	{
 		//冲刺开始
 		EventManager.defaultInstance.AddObserver(EventName.RUSH_BEGAN, OnRushBeganEvent);
