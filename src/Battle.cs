@@ -90,7 +90,7 @@ public class Battle : MonoBehaviour
         {
             PlayerProfile.rushChance--;
             // A rush buff worth 80% of the last score. For example, a last score of 50 gives 40.
-            BuffManager.instance.AddBuff(3, PlayerProfile.lastScore * 0.8f);
+            BuffManager.instance.AddBuff((int)BuffType.Rush, PlayerProfile.lastScore * 0.8f);
         }
 
         GameObject canvas = GameObject.Find("Canvas").gameObject;
@@ -122,7 +122,7 @@ public class Battle : MonoBehaviour
         if (PlayerProfile.rushChance > 0)
         {
             PlayerProfile.rushChance--;
-            BuffManager.instance.AddBuff(3, PlayerProfile.lastScore * 0.8f);
+            BuffManager.instance.AddBuff((int)BuffType.Rush, PlayerProfile.lastScore * 0.8f);
         }
 
 
