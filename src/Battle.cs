@@ -459,8 +459,8 @@ public class Battle : MonoBehaviour
                         }
                     }
 
-                    UnityEngine.Object fz= Resources.Load("Turnplate/turnplateHalo");
-                    GameObject turnplateHalo = Instantiate(fz) as GameObject;
+                    UnityEngine.Object haloPrefab = Resources.Load("Turnplate/turnplateHalo");
+                    GameObject turnplateHalo = Instantiate(haloPrefab) as GameObject;
                     turnplateHalos.Enqueue(turnplateHalo);
                     if (allTurnplateCount > 0)
                     {
@@ -527,8 +527,8 @@ public class Battle : MonoBehaviour
                         text.transform.position = new Vector3(0, 0, z - i * cs.TURNPLATE_DELTA_Z);
                         turnplateTexts.Enqueue(text);
                     }
-                    UnityEngine.Object ft= Resources.Load("Turnplate/turnplateHalo");
-                    GameObject halo = Instantiate(ft) as GameObject;
+                    UnityEngine.Object haloPrefab = Resources.Load("Turnplate/turnplateHalo");
+                    GameObject halo = Instantiate(haloPrefab) as GameObject;
                     turnplateHalos.Enqueue(halo);
                     if (!needShorcut)
                     {

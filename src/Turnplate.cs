@@ -53,8 +53,8 @@ public class Turnplate : MonoBehaviour {
                 buffId = cs.random.Next(0, allItemDatas.Length);
                 itemData = allItemDatas[buffId];
                 // Each buff type needs a prefab at Item/<buffType name>.
-                UnityEngine.Object temp = Resources.Load(string.Format("Item/{0}", itemData.buffType.ToString()));
-                GameObject item = Instantiate(temp) as GameObject;
+                UnityEngine.Object prefab = Resources.Load(string.Format("Item/{0}", itemData.buffType.ToString()));
+                GameObject item = Instantiate(prefab) as GameObject;
                 item.transform.SetParent(itemTransforms[cs.random.Next(0, itemTransforms.Length)], false);
                 itemGameObject = item;
             }
