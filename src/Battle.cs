@@ -170,8 +170,7 @@ public class Battle : MonoBehaviour
         }
         for (int i = objects.Length - 1; i >= 0; i--)
         {
-            GameObject go = objects[i];
-            dst.Enqueue(go);
+            dst.Enqueue(objects[i]);
         }
     }
     public void OnBattleRetryClickedEvent(object sender, EventName name, IEvent e)
@@ -197,8 +196,7 @@ public class Battle : MonoBehaviour
         Animator anim = GetComponent<Animator>();
         anim.Play("game_anim");
 
-        UnityEngine.Object prefab = Resources.Load("Music/die");
-        AudioClip clip = prefab as AudioClip;
+        AudioClip clip = Resources.Load("Music/die") as AudioClip;
         AudioSource.PlayClipAtPoint(clip, transform.localPosition);
 
         if (cs.turnplateTextEnable)
@@ -318,10 +316,9 @@ public class Battle : MonoBehaviour
                             moveSpeed += cs.MOVE_SPEED_DELTA;
                         }
 
-                        Turnplate tc = turnplate.GetComponent<Turnplate>();
-                        if (null != go && go == tc.itemGameObject)
+                        if (null != go && go == turnplateComponent.itemGameObject)
                         {
-                            tc.ItemCollided();
+                            turnplateComponent.ItemCollided();
                         }
                     }
 
@@ -343,8 +340,7 @@ public class Battle : MonoBehaviour
                         // Picks one of the clips "Music/1" to "Music/3". The upper bound of Next
                         // is exclusive.
                         int n = cs.random.Next(1, 4);
-                        UnityEngine.Object prefab = Resources.Load("Music/" + n);
-                        AudioClip clip = prefab as AudioClip;
+                        AudioClip clip = Resources.Load("Music/" + n) as AudioClip;
                         AudioSource.PlayClipAtPoint(clip, transform.localPosition);
                     }
                 }
@@ -374,8 +370,7 @@ public class Battle : MonoBehaviour
         }
         else if (state == BattleState.Restart && restartTurnplates.Count > 0)
         {
-            GameObject[] tmp = restartTurnplates.ToArray();
-            GameObject turnplate = tmp[0];
+            GameObject turnplate = restartTurnplates.ToArray()[0];
             // During the rewind, plates more than one full tunnel length ahead of the camera are
             // dropped, because the camera is moving backwards.
             if (turnplate.transform.position.z - camera_z > cs.TURNPLATE_DELTA_Z * cs.TURNPLATE_COUNT)
@@ -587,8 +582,7 @@ public class Battle : MonoBehaviour
         if (Physics.Raycast(ray, out hitInfo))
         {
             Debug.DrawLine(ray.origin, hitInfo.point);
-            GameObject go = hitInfo.collider.gameObject;
-            return go;
+            return hitInfo.collider.gameObject;
         }
         return null;
     }

@@ -89,7 +89,7 @@ public class BattleTubeManager : MonoBehaviour {
 				
 				var tube = tubesArray[i];
 				//管子是否到飞机前面
-				Vector3 localPos = (tube.transform).position;
+				Vector3 localPos = tube.transform.position;
 				var delta = localPos.z - zCount;
 				if (delta > 8 )
 				{		

@@ -17,11 +17,9 @@ public static class BuffFactory {
 		// Ids outside the array return null rather than throwing.
 		if(id < buffTypes.Length && id >= 0)
 		{
-			var buf = buffTypes[id];
 			// Each buff type needs a public constructor taking (int id, float duration) for this
 			// call to work.
-			Buff buff = System.Activator.CreateInstance(buf, new object[]{id, duration}) as Buff;
-			return buff;
+			return System.Activator.CreateInstance(buffTypes[id], new object[]{id, duration}) as Buff;
 		}
 		return null;
 	}
