@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The rules that the jobs rest on: plate judgement, the video-ad threshold, buffs and events.
+// The rules that play rests on: plate judgement, the video-ad threshold, buffs and events.
 public class RuleTests : GameTest
 {
     [Fact]

@@ -4,8 +4,8 @@ using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
-// One test a job of JOBS.md, played through Main as the example plays it.
-public class JobTests : GameTest
+// Each test plays one thing the player does, through Main as the example plays it.
+public class PlayTests : GameTest
 {
     [Fact]
     public void StartScreenShowsTitleAndBestAndClickStartsTheRun()
